@@ -14,7 +14,7 @@ using UnityEngine.UI;
 public static class Host
 {
     public static string scene;
-    public static MainMenu menu;
+    static MainMenu menu;
     public static Shop shop;
     public static TutManager tutorial;
 
