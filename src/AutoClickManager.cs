@@ -35,7 +35,11 @@ public class AutoClickManager : MonoBehaviour
                 // Resetting to now instead of adding one second means time lost to a long frame is
                 // not caught up.
                 autoClick[i] = Time.time;
-                EnemyManager.instance.curEnemy.Damage();
+                // Once the game is lost there is no enemy left to hit.
+                if (EnemyManager.instance.curEnemy != null)
+                {
+                    EnemyManager.instance.curEnemy.Damage();
+                }
             }
 
            
@@ -48,7 +52,7 @@ public class AutoClickManager : MonoBehaviour
             damageMultiplierPrice = 2;
         }
 
-        // These ranges overlap, so the later assignments win: 1.75 ends with price 5, not 4.
+        // One step a purchase: 1.5 costs 3, 1.75 costs 4 and 2 costs 5.
         if (GameManager.instance.dmgModifier > 1.25f && GameManager.instance.dmgModifier < 1.6f)
         {
             damageMultiplierPrice = 3;
@@ -59,13 +63,13 @@ public class AutoClickManager : MonoBehaviour
             damageMultiplierPrice = 4;
         }
 
-        if (GameManager.instance.dmgModifier > 1.5f && GameManager.instance.dmgModifier < 2f)
+        if (GameManager.instance.dmgModifier > 1.75f && GameManager.instance.dmgModifier <= 2f)
         {
             damageMultiplierPrice = 5;
         }
 
-        // Exact float comparisons; repeated additions of 0.05 may not land exactly on these
-        // values, in which case the price keeps its previous value.
+        // Exact float comparisons; OnBuyArmour rounds armour to two decimals so that it lands on
+        // these values.
         if (GameManager.instance.armour == 0.1f)
         {
             armourCostPrice = 2;
@@ -148,7 +152,7 @@ public class AutoClickManager : MonoBehaviour
         if (GameManager.instance.hearts >= armourCostPrice)
         {
             GameManager.instance.RemoveHearts(armourCostPrice);
-            GameManager.instance.armour += 0.05f;
+            GameManager.instance.armour = (float)System.Math.Round(GameManager.instance.armour + 0.05f, 2);
             GameManager.instance.armourText.text = GameManager.instance.armour.ToString() + "x" ;
         }
         

@@ -151,11 +151,14 @@ public class GameManager : MonoBehaviour
             life--;
         }
 
-        // Runs every frame once lives reach zero.
+        // Runs every frame once lives reach zero; the enemy is destroyed on the first.
         if (life == 0)
         {
             youLose.SetActive(true);
-            Destroy(EnemyManager.instance.curEnemy.gameObject);
+            if (EnemyManager.instance.curEnemy != null)
+            {
+                Destroy(EnemyManager.instance.curEnemy.gameObject);
+            }
 
         }
 

@@ -183,6 +183,7 @@ public class GameTests
         }
         Assert.True(Game.youLose.activeSelf);
         Assert.True(enemy == null);
+        Frames(2);
     }
 
     [Fact]

@@ -139,9 +139,18 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        public GameObject gameObject;
+        GameObject owner;
 
-        internal override bool Gone => gameObject.destroyed;
+        /// <summary>
+        /// Throws once the object is destroyed, as in Unity.
+        /// </summary>
+        public GameObject gameObject
+        {
+            get => Gone ? throw new InvalidOperationException("The " + GetType().Name + " has been destroyed.") : owner;
+            set => owner = value;
+        }
+
+        internal override bool Gone => owner.destroyed;
 
         public Transform transform => gameObject.transform;
     }
