@@ -21,7 +21,7 @@ public class Enemy : MonoBehaviour
     {
         curHp -= GameManager.instance.damage *  GameManager.instance.dmgModifier;
         // Damage 1 times modifier 1.25 on a 10 HP enemy leaves 8.75, a fill of 0.875.
-        healthBarFill.fillAmount = (float)curHp / maxHp;
+        healthBarFill.fillAmount = curHp / maxHp;
         GameManager.instance.AddMoney(moneyToGive);
 
         if (curHp <= 0)

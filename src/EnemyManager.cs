@@ -41,7 +41,7 @@ public class EnemyManager : MonoBehaviour
         int ranY = UnityEngine.Random.Range(0, Screen.height);
 
         // Fixed spawn at 960,540 in canvas space; the random X and Y are not used.
-        UnityEngine.Vector3 position = new UnityEngine.Vector3(960, 540, 0);
+        Vector3 position = new Vector3(960, 540, 0);
 
 
         if (GameManager.instance.level == 0)

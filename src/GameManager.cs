@@ -168,7 +168,7 @@ public class GameManager : MonoBehaviour
             youWin.SetActive(true);
         }
 
-        playerHealthBarFill.fillAmount = (float)curPlayerHp / maxPlayerHp;
+        playerHealthBarFill.fillAmount = curPlayerHp / maxPlayerHp;
     }
 
     public void AddMoney(float amount)
@@ -198,12 +198,12 @@ public class GameManager : MonoBehaviour
             levelText.text = "Level "+ level.ToString();
             xp = 0;
            maxXp *= 1.5f;
-            XpBarFill.fillAmount = (float)xp / maxXp;
+            XpBarFill.fillAmount = xp / maxXp;
 
         }
         else
         {
-            XpBarFill.fillAmount = (float)xp / maxXp;
+            XpBarFill.fillAmount = xp / maxXp;
         }
     }
 
