@@ -184,7 +184,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// On level-up leftover XP is discarded, HP refills and the threshold grows by 1.5, e.g. 100 to
+    /// On level-up leftover XP is discarded, HP refills and the threshold grows by xpModifier, e.g. 100 to
     /// 150.
     /// </summary>
     public void AddExp(int exp)
@@ -197,7 +197,7 @@ public class GameManager : MonoBehaviour
             curPlayerHp = maxPlayerHp;
             levelText.text = "Level "+ level.ToString();
             xp = 0;
-           maxXp *= 1.5f;
+           maxXp *= xpModifier;
             XpBarFill.fillAmount = xp / maxXp;
 
         }
