@@ -184,8 +184,8 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// On level-up leftover XP is discarded, HP refills and the threshold grows by xpModifier, e.g. 100 to
-    /// 150.
+    /// On level-up leftover XP is discarded, HP refills and the threshold grows by xpModifier, e.g.
+    /// 100 to 150.
     /// </summary>
     public void AddExp(int exp)
     {
